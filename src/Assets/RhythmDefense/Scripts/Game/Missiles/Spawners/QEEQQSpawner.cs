@@ -1,0 +1,27 @@
+using Assets.RhythmDefense.Scripts.Beat;
+using Zenject;
+
+namespace Assets.RhythmDefense.Scripts.Game.Missiles.Spawners
+{
+	/// <summary>
+	/// Five missiles with gaps of 0, quarter, eighth, eighth, quarter. It finishes a half note
+	/// after the last launch.
+	/// </summary>
+	public class QEEQQSpawner : BaseSpawner
+	{
+		public override int Difficulty
+		{
+			get { return 3; }
+		}
+
+		public override int[] Spawn()
+		{
+			base.Spawn();
+			var sequence = GetRandomSequenceOfMissiles(5);
+			var time = FireSequence(sequence, 0,
+				_beat.QuarterNoteTime, _beat.EighthNoteTime, _beat.EighthNoteTime, _beat.QuarterNoteTime);
+			_finishTime = time + _beat.HalfNoteTime;
+			return sequence;
+		}
+	}
+}

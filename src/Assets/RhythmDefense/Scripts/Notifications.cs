@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Assets.RhythmDefense.Scripts
+{
+    /// <summary>
+    /// Empty component.
+    /// </summary>
+    public class Notifications : MonoBehaviour
+    {
+    }
+}

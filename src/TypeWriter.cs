@@ -1,0 +1,70 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Reveals translated text as Progress goes from 0 to 1.
+/// </summary>
+public class TypeWriter : MonoBehaviour
+{
+    public string FinalText;
+    public bool DontTranslate;
+    public int RandomTailSize = 2;
+    [Range(0, 1)]
+    public float Progress;
+    private Text _text;
+    private Assets.RhythmDefense.Scripts.Game.UI.RandomizedString _randomizedString;
+    [Zenject.Inject]
+    private Assets.RhythmDefense.Scripts.Game.UI.RandomizedString.Factory _randomizedStringFactory;
+
+    public void Awake()
+    {
+        _text = GetComponent<Text>();
+    }
+
+    [Zenject.PostInject]
+    public void PostInject()
+    {
+        string finalText;
+        if (DontTranslate)
+        {
+            finalText = FinalText;
+        }
+        else
+        {
+            finalText = Language.Get(FinalText).Replace("\\n", "\n");
+        }
+        _randomizedString = _randomizedStringFactory.Create(finalText, RandomTailSize);
+    }
+
+    public void Update()
+    {
+        if (_randomizedString == null || Mathf.Abs(Progress) < .001f)
+        {
+            _text.text = string.Empty;
+            return;
+        }
+        var numberOfAlreadyFixedChars = GetNumberOfAlreadyFixedChars();
+        // Compares against the untranslated key length, which may differ from the shown text.
+        if (numberOfAlreadyFixedChars > FinalText.Length)
+        {
+            enabled = false;
+            return;
+        }
+        _text.text = _randomizedString.RandomizeFromIndex(numberOfAlreadyFixedChars);
+    }
+
+    private int GetNumberOfAlreadyFixedChars()
+    {
+        // E.g. a 10-character key with Progress 0.25 fixes ceil(2.5) = 3 characters.
+        var charProgress = 1f/FinalText.Length;
+        var result = Mathf.CeilToInt(Progress/charProgress);
+        return result;
+    }
+
+    public void SetFinalText(string newFinalText)
+    {
+        FinalText = newFinalText;
+        // Skips translation, unlike PostInject.
+        _randomizedString = _randomizedStringFactory.Create(FinalText, RandomTailSize);
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using Prime31;
+
+/// <summary>
+/// GooglePlay is 0, so it is the default market when unset.
+/// </summary>
+public enum UniRateMarketType
+{
+	GooglePlay,
+	AmazonAppstore
+}
