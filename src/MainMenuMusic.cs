@@ -6,7 +6,7 @@ using UnityEngine;
 using Zenject;
 
 /// <summary>
-/// Plays the intro clip once, then the loop clip, in None and LevelSelect; stops for ads and for
+/// Plays the intro clip once, then the loop clip, in MainMenu and LevelSelect; stops for ads and for
 /// other statuses.
 /// </summary>
 [RequireComponent(typeof (AudioSource))]
@@ -36,7 +36,7 @@ public class MainMenuMusic : MonoBehaviour
     {
         get
         {
-            return _game.GameStatus == Assets.RhythmDefense.Scripts.Game.Status.None ||
+            return _game.GameStatus == Assets.RhythmDefense.Scripts.Game.Status.MainMenu ||
                    _game.GameStatus == Assets.RhythmDefense.Scripts.Game.Status.LevelSelect;
         }
     }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Prime31;
 
 /// <summary>
 /// GooglePlay is 0, so it is the default market when unset.

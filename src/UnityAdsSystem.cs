@@ -32,7 +32,13 @@ public class UnityAdsSystem : IAdSystem
 	{
 		if (Advertisement.isReady(AdZone))
 		{
-			Advertisement.Show(AdZone);
+			if (OnStartShowingAd != null)
+				OnStartShowingAd();
+			Advertisement.Show(AdZone, new ShowOptions {resultCallback = result =>
+			{
+				if (OnFinishedShowingAd != null)
+					OnFinishedShowingAd();
+			}});
 		}
 	}
 

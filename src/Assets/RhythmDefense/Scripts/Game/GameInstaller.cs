@@ -9,7 +9,7 @@ using Assets.RhythmDefense.Scripts.Game.Kamcord;
 using Assets.RhythmDefense.Scripts.Game.Missiles;
 using Assets.RhythmDefense.Scripts.Game.Missiles.Spawners;
 using Assets.RhythmDefense.Scripts.Game.Saves;
-using Assets.RhythmDefense.Scripts.Game.UI.RandomizedString;
+using Assets.RhythmDefense.Scripts.Game.UI;
 using Assets._BeatDefense.Scripts.Game.Scores;
 
 public class FakeInAppService:IInAppService

@@ -60,6 +60,7 @@ namespace Assets.RhythmDefense.Scripts.Game
         private void StopRecording()
         {
             _replay.StopRecording();
+            _wasPaused = false;
         }
 
         private void Pause()

@@ -295,6 +295,7 @@ namespace Assets.RhythmDefense.Scripts.Game.Missiles
 			else
 				text = _poorText;
 			text.SetActive(true);
+			StartCoroutine(AnimateText(text));
 		}
 
 		private IEnumerator AnimateText(GameObject text)

@@ -1,5 +1,4 @@
 using Assets.RhythmDefense.Scripts.Beat;
-using eDriven.Core.Geom;
 using eDriven.Core.Signals;
 using UnityEngine;
 using Zenject;

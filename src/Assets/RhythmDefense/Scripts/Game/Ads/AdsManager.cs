@@ -1,0 +1,6 @@
+namespace Assets.RhythmDefense.Scripts.Game.Ads
+{
+	public class AdsManager : IAdsManager
+	{
+	}
+}

@@ -1,0 +1,60 @@
+// Stand-in for the Vectrosity line plug-in: lines keep their points and what they are told; nothing
+// is rendered.
+using UnityEngine;
+
+namespace Vectrosity
+{
+	public enum LineType
+	{
+		Continuous
+	}
+
+	public enum Joins
+	{
+		Weld
+	}
+
+	public class VectorLine
+	{
+		private static Canvas _canvas;
+		private static Camera _canvasCamera;
+
+		public readonly string name;
+		public readonly Vector2[] points2;
+		public readonly float lineWidth;
+		public int drawStart;
+		public int drawCount;
+
+		public VectorLine(string name, Vector2[] points, Texture texture, float width, LineType lineType, Joins joins)
+		{
+			this.name = name;
+			points2 = points;
+			lineWidth = width;
+		}
+
+		public static Canvas canvas
+		{
+			get
+			{
+				if (_canvas == null)
+					_canvas = new GameObject("VectorCanvas").AddComponent<Canvas>();
+				return _canvas;
+			}
+		}
+
+		public static void SetCanvasCamera(Camera camera)
+		{
+			_canvasCamera = camera;
+		}
+
+		public void Draw()
+		{
+			drawCount++;
+		}
+
+		public static void Destroy(ref VectorLine line)
+		{
+			line = null;
+		}
+	}
+}
