@@ -109,7 +109,8 @@ namespace UnityEngine
 		public GameObject(string name)
 		{
 			this.name = name;
-			transform = AddComponent<Transform>();
+			transform = new Transform {gameObject = this};
+			Components.Add(transform);
 			Engine.Roots.Add(this);
 		}
 
@@ -153,18 +154,24 @@ namespace UnityEngine
 			return default(T);
 		}
 
+		public T[] GetComponents<T>()
+		{
+			var result = new List<T>();
+			foreach (var component in Components)
+			{
+				if (component is T)
+					result.Add((T)(object)component);
+			}
+			return result.ToArray();
+		}
+
 		public T[] GetComponentsInChildren<T>()
 		{
 			var result = new List<T>();
 			foreach (var gameObject in Engine.Hierarchy(this))
 			{
-				if (!gameObject.activeInHierarchy)
-					continue;
-				foreach (var component in gameObject.Components)
-				{
-					if (component is T)
-						result.Add((T)(object)component);
-				}
+				if (gameObject.activeInHierarchy)
+					result.AddRange(gameObject.GetComponents<T>());
 			}
 			return result.ToArray();
 		}
@@ -335,6 +342,7 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static int targetFrameRate;
+		public static string loadedLevelName;
 		public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "game-save");
 
 		/// <summary>
@@ -379,6 +387,7 @@ namespace UnityEngine
 		/// </summary>
 		public static void LoadLevel(string name)
 		{
+			Application.loadedLevelName = name;
 			Roots = new List<GameObject>();
 			_coroutines = new List<Coroutine>();
 			Loading = true;
