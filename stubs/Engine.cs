@@ -435,7 +435,7 @@ namespace UnityEngine
 				if (coroutine.Frame == Time.frameCount || coroutine.Owner == null)
 					continue;
 				coroutine.Wait -= Time.deltaTime;
-				if (coroutine.Wait <= 0)
+				if (coroutine.Wait <= 0 || !coroutine.Owner.gameObject.activeInHierarchy)
 					Step(coroutine);
 			}
 			foreach (var component in Components())

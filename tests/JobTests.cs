@@ -160,6 +160,7 @@ public class JobTests
 		var missile = Player.Find("Missile" + Session.ShownMarker()).transform.Find("Missile Parent");
 		Player.Call("GameView", "Pause");
 		Assert.True(Session.Shown("PauseMenu"));
+		Assert.Equal(0, Time.timeScale);
 		var time = Session.Song.time;
 		var position = missile.position;
 		Player.Wait(1);
@@ -168,6 +169,7 @@ public class JobTests
 
 		Player.Call("GameView", "Pause");
 		Assert.False(Session.Shown("PauseMenu"));
+		Assert.Equal(1, Time.timeScale);
 		Player.Wait(0.5f);
 		Assert.Equal(time + 0.5f, Session.Song.time, 2);
 		Assert.NotEqual(position, missile.position);
@@ -249,15 +251,15 @@ public class JobTests
 	[Fact]
 	public void LabelsAreTranslatedAndAnimatedTextsFollowTheirProgress()
 	{
-		Assert.Equal("Defend the city", Session.Text("Title"));
+		Assert.Equal("Defend\nthe city", Session.Text("Title"));
 		Player.Set("TypeWriters", "Progress", "0.25");
 		Player.Frame();
-		Assert.StartsWith("Missiles fly in on", Session.Text("Line1"));
+		Assert.StartsWith("Missiles fly in\non", Session.Text("Line1"));
 		Assert.Equal(20, Session.Text("Line1").Length);
 		Assert.Equal(string.Empty, Session.Text("Line2"));
 		Player.Set("TypeWriters", "Progress", "0.5");
 		Player.Frame();
-		Assert.Equal("Missiles fly in on the beat.", Session.Text("Line1"));
+		Assert.Equal("Missiles fly in\non the beat.", Session.Text("Line1"));
 
 		Player.Set("ScoreSum", "Score", "900");
 		Player.Set("ScoreSum", "Progress", "0.5");
