@@ -261,21 +261,23 @@ public class Player
 	{
 		var sounds = new List<string>();
 		foreach (var gameObject in Engine.Hierarchy())
-		foreach (var source in gameObject.GetComponents<AudioSource>())
 		{
-			float time;
-			var wasPlaying = _playing.TryGetValue(source, out time);
-			AudioClip clip;
-			_clips.TryGetValue(source, out clip);
-			if (source.isPlaying && (!wasPlaying || source.time < time || source.clip != clip))
-				sounds.Add(PathOf(source.gameObject) + " plays " + source.clip.name);
-			if (!source.isPlaying && wasPlaying)
-				sounds.Add(PathOf(source.gameObject) + " stops");
-			if (source.isPlaying)
-				_playing[source] = source.time;
-			else
-				_playing.Remove(source);
-			_clips[source] = source.clip;
+			foreach (var source in gameObject.GetComponents<AudioSource>())
+			{
+				float time;
+				var wasPlaying = _playing.TryGetValue(source, out time);
+				AudioClip clip;
+				_clips.TryGetValue(source, out clip);
+				if (source.isPlaying && (!wasPlaying || source.time < time || source.clip != clip))
+					sounds.Add(PathOf(source.gameObject) + " plays " + source.clip.name);
+				if (!source.isPlaying && wasPlaying)
+					sounds.Add(PathOf(source.gameObject) + " stops");
+				if (source.isPlaying)
+					_playing[source] = source.time;
+				else
+					_playing.Remove(source);
+				_clips[source] = source.clip;
+			}
 		}
 		return sounds;
 	}

@@ -283,7 +283,6 @@ namespace UnityEngine
 	{
 		public static float deltaTime;
 		public static float unscaledDeltaTime;
-		public static float time;
 		public static float timeScale = 1;
 		public static int frameCount;
 	}
@@ -410,7 +409,6 @@ namespace UnityEngine
 			Time.frameCount++;
 			Time.unscaledDeltaTime = deltaTime;
 			Time.deltaTime = deltaTime*Time.timeScale;
-			Time.time += Time.deltaTime;
 			var behaviours = new List<MonoBehaviour>();
 			foreach (var component in Components())
 			{
@@ -481,16 +479,7 @@ namespace UnityEngine
 
 		private static bool Runs(MonoBehaviour behaviour)
 		{
-			return behaviour.enabled && behaviour.gameObject.activeInHierarchy &&
-			       Roots.Contains(Root(behaviour.gameObject));
-		}
-
-		private static GameObject Root(GameObject gameObject)
-		{
-			var transform = gameObject.transform;
-			while (transform.parent != null)
-				transform = transform.parent;
-			return transform.gameObject;
+			return behaviour.enabled && behaviour.gameObject.activeInHierarchy;
 		}
 
 		internal static void Wake(GameObject top)

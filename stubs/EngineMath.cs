@@ -53,7 +53,7 @@ namespace UnityEngine
 			get { return new Vector3(0, 1, 0); }
 		}
 
-		public float magnitude
+		private float magnitude
 		{
 			get { return (float) Math.Sqrt(x*x + y*y + z*z); }
 		}
@@ -78,12 +78,12 @@ namespace UnityEngine
 			return new Vector3(a.x/d, a.y/d, a.z/d);
 		}
 
-		public static float Dot(Vector3 a, Vector3 b)
+		private static float Dot(Vector3 a, Vector3 b)
 		{
 			return a.x*b.x + a.y*b.y + a.z*b.z;
 		}
 
-		public static Vector3 Cross(Vector3 a, Vector3 b)
+		internal static Vector3 Cross(Vector3 a, Vector3 b)
 		{
 			return new Vector3(a.y*b.z - a.z*b.y, a.z*b.x - a.x*b.z, a.x*b.y - a.y*b.x);
 		}
@@ -207,11 +207,6 @@ namespace UnityEngine
 		public static Color white
 		{
 			get { return new Color(1, 1, 1); }
-		}
-
-		public override string ToString()
-		{
-			return string.Format("RGBA({0:0.00}, {1:0.00}, {2:0.00}, {3:0.00})", r, g, b, a);
 		}
 	}
 

@@ -24,7 +24,7 @@ namespace UnityEngine
 			return new Vector3(offset.x/ViewSize.x + .5f, offset.y/ViewSize.y + .5f, offset.z);
 		}
 
-		public Vector3 ViewportToWorldPoint(Vector3 position)
+		private Vector3 ViewportToWorldPoint(Vector3 position)
 		{
 			var size = ViewSize;
 			return transform.position + new Vector3((position.x - .5f)*size.x, (position.y - .5f)*size.y, position.z);
