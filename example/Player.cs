@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
+using Vectrosity;
 
 /// <summary>
 /// Plays the scenes as the engine would, 60 frames a simulated second, does what the player does,
@@ -16,6 +17,7 @@ public class Player
 	private readonly TextWriter _output;
 	private readonly StringWriter _log = new StringWriter();
 	private Dictionary<string, string> _shown = new Dictionary<string, string>();
+	private Dictionary<string, string> _built;
 	private readonly Dictionary<AudioSource, float> _playing = new Dictionary<AudioSource, float>();
 	private readonly Dictionary<AudioSource, AudioClip> _clips = new Dictionary<AudioSource, AudioClip>();
 	private GameObject _scene;
@@ -26,7 +28,7 @@ public class Player
 	public Player(TextWriter output)
 	{
 		_output = output;
-		Scenes.Register();
+		Scenes.Register(() => _built = Visibility());
 	}
 
 	public float Clock
@@ -83,7 +85,7 @@ public class Player
 
 	/// <summary>
 	/// What a button, an animation event or an inspector OnClick does: calls a public method of one
-	/// of the object's components, or SetActive on the object.
+	/// of the object's scripts, or SetActive on the object.
 	/// </summary>
 	public void Call(string objectName, string method, params string[] arguments)
 	{
@@ -99,7 +101,7 @@ public class Player
 			Step(() => target.SetActive(bool.Parse(arguments[0])));
 			return;
 		}
-		foreach (var component in target.GetComponents<Component>())
+		foreach (var component in target.GetComponents<MonoBehaviour>())
 		{
 			foreach (var found in component.GetType().GetMethods())
 			{
@@ -199,7 +201,7 @@ public class Player
 		if (newScene)
 		{
 			_scene = roots[0];
-			_shown = new Dictionary<string, string>();
+			_shown = _built;
 			_output.WriteLine(stamp + "scene loaded: " + Application.loadedLevelName);
 		}
 		var shown = Snapshot();
@@ -220,19 +222,35 @@ public class Player
 	public void EndRepeats()
 	{
 		if (_repeats > 0)
-			_output.WriteLine("         (the line above, {0} more times)", _repeats);
+			_output.WriteLine("         (log: {0}, {1} more times)", _lastLog, _repeats);
 		_repeats = 0;
+	}
+
+	/// <summary>
+	/// Whether each object of the scene is shown or hidden.
+	/// </summary>
+	private static Dictionary<string, string> Visibility()
+	{
+		var shown = new Dictionary<string, string>();
+		foreach (var gameObject in Engine.Hierarchy())
+			shown[PathOf(gameObject)] = gameObject.activeSelf ? "shown" : "hidden";
+		return shown;
 	}
 
 	private static Dictionary<string, string> Snapshot()
 	{
-		var shown = new Dictionary<string, string>();
+		var shown = Visibility();
+		shown["Shader LOD"] = Shader.globalMaximumLOD.ToString();
+		shown["Frame rate"] = Application.targetFrameRate.ToString();
+		var line = VectorLine.Drawn;
+		shown["Line"] = line == null ? "hidden" : "shown";
+		if (line != null)
+			shown["Line points"] = Points(line);
 		foreach (var gameObject in Engine.Hierarchy())
 		{
-			var path = PathOf(gameObject);
-			shown[path] = gameObject.activeSelf ? "shown" : "hidden";
 			if (!gameObject.activeInHierarchy)
 				continue;
+			var path = PathOf(gameObject);
 			var text = gameObject.GetComponent<Text>();
 			if (text != null)
 				shown[path + " text"] = "\"" + text.text.Replace("\n", "\\n") + "\"";
@@ -253,8 +271,33 @@ public class Player
 				shown[path + " animator plays"] = animator.currentState;
 			if (animator != null && animator.GetInteger("Multiplier") > 0)
 				shown[path + " multiplier"] = "x" + animator.GetInteger("Multiplier");
+			if (gameObject.GetComponent<Camera>() != null)
+				shown[path + " rotation"] = Degrees(gameObject.transform.rotation);
 		}
 		return shown;
+	}
+
+	/// <summary>
+	/// The screen points that a line draws, from its start.
+	/// </summary>
+	private static string Points(VectorLine line)
+	{
+		var points = new List<string>();
+		for (int i = line.drawStart; i < line.points2.Length; i++)
+			points.Add(string.Format("({0}, {1})", Mathf.RoundToInt(line.points2[i].x), Mathf.RoundToInt(line.points2[i].y)));
+		return string.Join(" ", points.ToArray());
+	}
+
+	/// <summary>
+	/// A rotation as the whole degrees about x, y and z that Quaternion.Euler takes.
+	/// </summary>
+	private static string Degrees(Quaternion q)
+	{
+		var x = Math.Asin(2*(q.w*q.x - q.y*q.z));
+		var y = Math.Atan2(2*(q.w*q.y + q.x*q.z), 1 - 2*(q.x*q.x + q.y*q.y));
+		var z = Math.Atan2(2*(q.w*q.z + q.x*q.y), 1 - 2*(q.x*q.x + q.z*q.z));
+		return string.Format("({0}, {1}, {2})", Mathf.RoundToInt((float) (x*180/Math.PI)),
+			Mathf.RoundToInt((float) (y*180/Math.PI)), Mathf.RoundToInt((float) (z*180/Math.PI)));
 	}
 
 	private List<string> Sounds()

@@ -27,7 +27,14 @@ public static class Program
 				continue;
 			player.EndRepeats();
 			Console.WriteLine("> " + line);
-			Run(player, words);
+			try
+			{
+				Run(player, words);
+			}
+			catch (ArgumentException e)
+			{
+				Console.WriteLine(e.Message);
+			}
 		}
 		player.EndRepeats();
 	}

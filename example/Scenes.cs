@@ -1,3 +1,4 @@
+using System;
 using Assets._BeatDefense.Scripts.Game.Scores;
 using Assets.RhythmDefense.Scripts;
 using Assets.RhythmDefense.Scripts.Beat;
@@ -23,10 +24,13 @@ public static class Scenes
 	public const float MarkerHeight = 70;
 	public const float MarkerSpacing = 24;
 
-	public static void Register()
+	/// <summary>
+	/// Registers the scenes; built is called once a scene's objects are made, before its scripts run.
+	/// </summary>
+	public static void Register(Action built)
 	{
-		Engine.RegisterLevel("Start", BuildStart);
-		Engine.RegisterLevel("Game", BuildGame);
+		Engine.RegisterLevel("Start", () => { BuildStart(); built(); });
+		Engine.RegisterLevel("Game", () => { BuildGame(); built(); });
 	}
 
 	private static void BuildStart()
@@ -196,7 +200,7 @@ public static class Scenes
 		level.LockedColor = new Color(.5f, .5f, .5f);
 		level.StarsParent = Make("Stars", button);
 		for (int star = 1; star <= 3; star++)
-			Make("Star" + star, level.StarsParent);
+			Make("Star" + star, level.StarsParent, false);
 		level.PercentText = Make("Percent", button).AddComponent<Text>();
 	}
 

@@ -115,7 +115,8 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Plays on unscaled time and stops at the clip's end, back at time 0, unless it loops.
+	/// Plays on unscaled time and stops at the clip's end, back at time 0, unless it loops; with no
+	/// clip, Play does nothing.
 	/// </summary>
 	public class AudioSource : Behaviour
 	{
@@ -133,6 +134,8 @@ namespace UnityEngine
 
 		public void Play()
 		{
+			if (clip == null)
+				return;
 			_playing = true;
 			_paused = false;
 			time = 0;

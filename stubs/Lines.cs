@@ -1,5 +1,5 @@
-// Stand-in for the Vectrosity line plug-in: lines keep their points and what they are told; nothing
-// is rendered.
+// Stand-in for the Vectrosity line plug-in: lines keep their points and what they are told, and the
+// line drawn last is kept until it is destroyed, for the host to show; nothing is rendered.
 using UnityEngine;
 
 namespace Vectrosity
@@ -24,6 +24,11 @@ namespace Vectrosity
 		public readonly float lineWidth;
 		public int drawStart;
 		public int drawCount;
+
+		/// <summary>
+		/// Host side: the line drawn last, until it is destroyed.
+		/// </summary>
+		public static VectorLine Drawn;
 
 		public VectorLine(string name, Vector2[] points, Texture texture, float width, LineType lineType, Joins joins)
 		{
@@ -50,10 +55,13 @@ namespace Vectrosity
 		public void Draw()
 		{
 			drawCount++;
+			Drawn = this;
 		}
 
 		public static void Destroy(ref VectorLine line)
 		{
+			if (line == Drawn)
+				Drawn = null;
 			line = null;
 		}
 	}
