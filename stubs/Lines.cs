@@ -1,4 +1,4 @@
-// Stand-in for the Vectrosity line plug-in: lines keep their points and what they are told, and the
+// Stand-in for the Vectrosity line plug-in: lines keep their points and where they start, and the
 // line drawn last is kept until it is destroyed, for the host to show; nothing is rendered.
 using UnityEngine;
 
@@ -17,13 +17,9 @@ namespace Vectrosity
 	public class VectorLine
 	{
 		private static Canvas _canvas;
-		private static Camera _canvasCamera;
 
-		public readonly string name;
 		public readonly Vector2[] points2;
-		public readonly float lineWidth;
 		public int drawStart;
-		public int drawCount;
 
 		/// <summary>
 		/// Host side: the line drawn last, until it is destroyed.
@@ -32,9 +28,7 @@ namespace Vectrosity
 
 		public VectorLine(string name, Vector2[] points, Texture texture, float width, LineType lineType, Joins joins)
 		{
-			this.name = name;
 			points2 = points;
-			lineWidth = width;
 		}
 
 		public static Canvas canvas
@@ -49,12 +43,10 @@ namespace Vectrosity
 
 		public static void SetCanvasCamera(Camera camera)
 		{
-			_canvasCamera = camera;
 		}
 
 		public void Draw()
 		{
-			drawCount++;
 			Drawn = this;
 		}
 
