@@ -27,7 +27,7 @@ public class MainMenuMusic : MonoBehaviour
         _game.StatusChanged.Connect(OnGameStatusChange);
         // Replaces any earlier ad callbacks instead of adding to them.
         _adSystem.OnStartShowingAd = () => { Stop(); };
-        _adSystem.OnFinishedShowingAd = () => { Play(); };
+        _adSystem.OnFinishedShowingAd = () => { OnGameStatusChange(null); };
         // Waits a frame so the game status is set before the first check.
         StartCoroutine(WaitAndStartMusic());
     }

@@ -17,8 +17,8 @@ public class MultipleTypeWriter : MonoBehaviour
 
     public void Update()
     {
-        // A single child gives a zero divisor and delta becomes infinity.
-        var delta = 0.5f/(_typeWriters.Length-1);
+        // A single child has no later start, so its delta is 0.
+        var delta = _typeWriters.Length > 1 ? 0.5f/(_typeWriters.Length-1) : 0;
         for (int index = 0; index < _typeWriters.Length; index++)
         {
             var component = _typeWriters[index];

@@ -12,6 +12,7 @@ public class TypeWriter : MonoBehaviour
     [Range(0, 1)]
     public float Progress;
     private Text _text;
+    private string _shownText;
     private Assets.RhythmDefense.Scripts.Game.UI.RandomizedString _randomizedString;
     [Zenject.Inject]
     private Assets.RhythmDefense.Scripts.Game.UI.RandomizedString.Factory _randomizedStringFactory;
@@ -33,6 +34,7 @@ public class TypeWriter : MonoBehaviour
         {
             finalText = Language.Get(FinalText).Replace("\\n", "\n");
         }
+        _shownText = finalText;
         _randomizedString = _randomizedStringFactory.Create(finalText, RandomTailSize);
     }
 
@@ -44,8 +46,7 @@ public class TypeWriter : MonoBehaviour
             return;
         }
         var numberOfAlreadyFixedChars = GetNumberOfAlreadyFixedChars();
-        // Compares against the untranslated key length, which may differ from the shown text.
-        if (numberOfAlreadyFixedChars > FinalText.Length)
+        if (numberOfAlreadyFixedChars > _shownText.Length)
         {
             enabled = false;
             return;
@@ -55,8 +56,8 @@ public class TypeWriter : MonoBehaviour
 
     private int GetNumberOfAlreadyFixedChars()
     {
-        // E.g. a 10-character key with Progress 0.25 fixes ceil(2.5) = 3 characters.
-        var charProgress = 1f/FinalText.Length;
+        // E.g. a 10-character text with Progress 0.25 fixes ceil(2.5) = 3 characters.
+        var charProgress = 1f/_shownText.Length;
         var result = Mathf.CeilToInt(Progress/charProgress);
         return result;
     }
@@ -64,6 +65,7 @@ public class TypeWriter : MonoBehaviour
     public void SetFinalText(string newFinalText)
     {
         FinalText = newFinalText;
+        _shownText = FinalText;
         // Skips translation, unlike PostInject.
         _randomizedString = _randomizedStringFactory.Create(FinalText, RandomTailSize);
     }

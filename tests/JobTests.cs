@@ -1,4 +1,5 @@
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Assets.RhythmDefense.Scripts.ParallaxCity;
 using Unibill.Impl;
 using UnityEngine;
@@ -70,6 +71,14 @@ public class JobTests
 		Assert.Contains("Advertisement: finished", _session.Printed);
 		Assert.True(music.isPlaying);
 		Assert.Equal("Intro", music.clip.name);
+
+		_session.PlayLevel(0);
+		Player.Call("GameView", "LevelSelect");
+		Player.Frame();
+		Player.Call("Level1", "Click");
+		Player.Wait(3);
+		Assert.Equal(2, Regex.Matches(_session.Printed, "Advertisement: finished").Count);
+		Assert.False(music.isPlaying);
 	}
 
 	[Fact]
@@ -184,6 +193,9 @@ public class JobTests
 		Assert.DoesNotContain("Win", _session.Printed);
 		Player.Wait(0.2f);
 		Assert.Contains("Analytics event: Game / Win / Song / 1", _session.Printed);
+		Assert.Contains("Social: reported 20 to LEADERBOARD_ID_1", _session.Printed);
+		Player.Wait(1);
+		Assert.Single(Regex.Matches(_session.Printed, "Game / Win"));
 		_session.Until(() => !Session.Song.isPlaying);
 
 		for (int run = 0; run < 2; run++)
@@ -254,8 +266,8 @@ public class JobTests
 		Assert.Equal("Defend\nthe city", Session.Text("Title"));
 		Player.Set("TypeWriters", "Progress", "0.25");
 		Player.Frame();
-		Assert.StartsWith("Missiles fly in\non", Session.Text("Line1"));
-		Assert.Equal(20, Session.Text("Line1").Length);
+		Assert.StartsWith("Missiles fly i", Session.Text("Line1"));
+		Assert.Equal(16, Session.Text("Line1").Length);
 		Assert.Equal(string.Empty, Session.Text("Line2"));
 		Player.Set("TypeWriters", "Progress", "0.5");
 		Player.Frame();
@@ -268,6 +280,15 @@ public class JobTests
 		Player.Frame();
 		Assert.Equal("450", Session.Text("ScoreSum"));
 		Assert.Equal("40%", Session.Text("PercentSum"));
+
+		var single = new GameObject("Single");
+		var line = new GameObject("Line");
+		line.transform.parent = single.transform;
+		line.AddComponent<Text>();
+		var writer = line.AddComponent<TypeWriter>();
+		single.AddComponent<MultipleTypeWriter>().Progress = 0.25f;
+		Player.Frame();
+		Assert.Equal(0.5f, writer.Progress);
 	}
 
 	[Fact]

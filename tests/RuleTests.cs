@@ -107,7 +107,7 @@ public class RuleTests
 		save.SaveLevelPercent(0, 80);
 		save.SaveLevelPercent(0, 60);
 		Assert.Equal(3, save.LevelStars(0));
-		Assert.Equal(1, save.LevelStars(1));
+		Assert.Equal(0, save.LevelStars(1));
 		Assert.Equal(80, save.LevelPercent(0));
 		Assert.True(save.IsLevelUnlocked(0));
 		Assert.False(save.IsLevelUnlocked(2));
@@ -245,6 +245,18 @@ public class RuleTests
 		game.ShowTutorialAlways = true;
 		game.Start(0);
 		Assert.Equal(Status.Tutorial, game.GameStatus);
+	}
+
+	[Fact]
+	public void TheGameCenterBoardFindsThePlayerOnceTheScoreIsReportedAtGameOver()
+	{
+		var board = new GameCenterLeaderBoard();
+		_container.Inject(board);
+		var game = StartedGame();
+		board.Initialize();
+		for (int i = 0; i < 10; i++)
+			game.HitCity();
+		Assert.Equal(0, board.GetPosition(0));
 	}
 
 	[Fact]

@@ -219,8 +219,7 @@ namespace Assets.RhythmDefense.Scripts.Game
 		}
 
 		/// <summary>
-		/// Once finished, this runs on every tick while still Playing, so the win is logged and
-		/// saved repeatedly.
+		/// Once finished, the win is logged and saved and the level ends in GameOver.
 		/// </summary>
 		private void PlayingTick()
 		{
@@ -234,6 +233,7 @@ namespace Assets.RhythmDefense.Scripts.Game
 			_save.UnlockLevel(_levelNumber + 1);
 			_save.SaveLevelStars(_levelNumber, _score.Stars);
 			_save.SaveLevelPercent(_levelNumber, _score.Percent);
+			GameStatus = Status.GameOver;
 		}
 	}
 }

@@ -60,9 +60,7 @@ namespace Assets.RhythmDefense.Scripts.Game.Saves
 
 		public void SaveLevelStars(int level, int stars)
 		{
-			// Uses a default of 1 here, while LevelStars defaults to 0, so after any save the
-			// stored value is at least 1.
-			var currentBestStars = _saveSystem.Load("level_stars_" + level, 1);
+			var currentBestStars = _saveSystem.Load("level_stars_" + level, 0);
 			if (stars > currentBestStars)
 				_saveSystem.Save("level_stars_" + level, stars);
 			else

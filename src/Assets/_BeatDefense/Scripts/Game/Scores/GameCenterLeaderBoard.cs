@@ -46,6 +46,10 @@ namespace Assets._BeatDefense.Scripts.Game.Scores
 
         private void OnSocialAuthentication(bool success)
         {
+            if (success)
+            {
+                UpdateScoresDictionary();
+            }
             // Emits on failure too, so listeners should read IsAuthenticated instead of assuming
             // success.
             AuthenticationChanged.Emit();
@@ -73,9 +77,8 @@ namespace Assets._BeatDefense.Scripts.Game.Scores
 
         private void UpdateScoresDictionary()
         {
-            // Loads boards 0 to 5, while GetPosition looks up level + 1, so the two ranges only
-            // partly overlap.
-            for (int i = 0; i < 6; i++)
+            // Loads boards 1 to 6, the ones GetPosition looks up for levels 0 to 5.
+            for (int i = 1; i <= 6; i++)
             {
                 var boardName = BoardNameByLevel(i);
                 UnityEngine.Social.LoadScores(boardName, UpdateScores);
@@ -127,8 +130,7 @@ namespace Assets._BeatDefense.Scripts.Game.Scores
         {
             // Uses the one-based level number, so the first level reports to "level_001_12".
             var boardName = BoardNameByLevel(_game.NaturalLevelNumber);
-            // A null callback means the report result is ignored.
-            UnityEngine.Social.ReportScore(_score.Value, boardName, null);
+            UnityEngine.Social.ReportScore(_score.Value, boardName, success => UpdateScoresDictionary());
         }
     }
 }

@@ -43,9 +43,8 @@ namespace Assets._BeatDefense.Scripts.Game.Scores
         {
             get
             {
-                // With no kills and no misses this divides zero by zero, giving NaN; every
-                // comparison is then false, so the result is 3 stars.
-                var percent = (float) _totalKills/TotalPlayedMissiles;
+                // With no kills and no misses the share counts as 0, so the result is 1 star.
+                var percent = TotalPlayedMissiles == 0 ? 0 : (float) _totalKills/TotalPlayedMissiles;
                 if (percent < .75f)
                 {
                     return 1;
@@ -63,9 +62,9 @@ namespace Assets._BeatDefense.Scripts.Game.Scores
             get
             {
                 // Accuracy weights poor kills at 0.25, ok at 0.5 and perfect at 1; e.g. 2 perfect
-                // and 2 poor out of 4 gives 2.5/4, so 63 after rounding.
+                // and 2 poor out of 4 gives 2.5/4, so 63 after rounding; none played gives 0.
                 float points = _poorKills*.25f + _okKills*.5f + _perfectKills;
-                return Mathf.RoundToInt((points/TotalPlayedMissiles)*100);
+                return TotalPlayedMissiles == 0 ? 0 : Mathf.RoundToInt((points/TotalPlayedMissiles)*100);
             }
         }
 
