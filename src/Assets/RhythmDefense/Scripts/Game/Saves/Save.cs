@@ -38,8 +38,8 @@ namespace Assets.RhythmDefense.Scripts.Game.Saves
 
 		public bool PlayedTutorial
 		{
-			get { return _saveSystem.Load("finished_tutorial", false); }
-			set { _saveSystem.Save("finished_tutorial", value); }
+			get { return _saveSystem.Load(SaveKeys.FinishedTutorial, false); }
+			set { _saveSystem.Save(SaveKeys.FinishedTutorial, value); }
 		}
 
 
@@ -47,7 +47,7 @@ namespace Assets.RhythmDefense.Scripts.Game.Saves
 
 		public void UnlockLevel(int level)
 		{
-			_saveSystem.Save("unlocked_level_" + level, true);
+			_saveSystem.Save(SaveKeys.UnlockedLevel + level, true);
 		}
 
 		public bool IsLevelUnlocked(int level)
@@ -55,34 +55,34 @@ namespace Assets.RhythmDefense.Scripts.Game.Saves
 			// Level 0 always counts as unlocked.
 			if (level == 0 || AllLevelsUnlocked)
 				return true;
-			return _saveSystem.Load("unlocked_level_" + level, false);
+			return _saveSystem.Load(SaveKeys.UnlockedLevel + level, false);
 		}
 
 		public void SaveLevelStars(int level, int stars)
 		{
-			var currentBestStars = _saveSystem.Load("level_stars_" + level, 0);
+			var currentBestStars = _saveSystem.Load(SaveKeys.LevelStars + level, 0);
 			if (stars > currentBestStars)
-				_saveSystem.Save("level_stars_" + level, stars);
+				_saveSystem.Save(SaveKeys.LevelStars + level, stars);
 			else
-				_saveSystem.Save("level_stars_" + level, currentBestStars);
+				_saveSystem.Save(SaveKeys.LevelStars + level, currentBestStars);
 		}
 
 		public int LevelStars(int level)
 		{
-			return _saveSystem.Load("level_stars_" + level, 0);
+			return _saveSystem.Load(SaveKeys.LevelStars + level, 0);
 		}
 
 		public void SaveLevelPercent(int level, int percent)
 		{
-			var currentBestPercent = _saveSystem.Load("level_percent_" + level, 0);
+			var currentBestPercent = _saveSystem.Load(SaveKeys.LevelPercent + level, 0);
 			// Only a higher percent is written.
 			if (percent > currentBestPercent)
-				_saveSystem.Save("level_percent_" + level, percent);
+				_saveSystem.Save(SaveKeys.LevelPercent + level, percent);
 		}
 
 		public int LevelPercent(int level)
 		{
-			return _saveSystem.Load("level_percent_" + level, 0);
+			return _saveSystem.Load(SaveKeys.LevelPercent + level, 0);
 		}
 
 		private void ResetHealth()
@@ -100,7 +100,7 @@ namespace Assets.RhythmDefense.Scripts.Game.Saves
 			// Generates a fresh GUID on each call until a user_id is stored, and this method never
 			// stores one.
 			var randomId = _random.Guid();
-			var userId = _saveSystem.Load("user_id", randomId);
+			var userId = _saveSystem.Load(SaveKeys.UserId, randomId);
 			return userId;
 		}
 	}
