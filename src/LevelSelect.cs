@@ -52,7 +52,7 @@ public class LevelSelect : MonoBehaviour
 
     private void OnGameStatusChanged(params object[] parameters)
     {
-        var status = (Assets.RhythmDefense.Scripts.Game.Status) (int) parameters[0];
+        var status = (Assets.RhythmDefense.Scripts.Game.Status) parameters[0];
         if (status == Assets.RhythmDefense.Scripts.Game.Status.LevelSelect)
         {
             RecheckLevel();

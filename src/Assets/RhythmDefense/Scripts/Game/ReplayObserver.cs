@@ -29,14 +29,12 @@ namespace Assets.RhythmDefense.Scripts.Game
 
         public void ChangeStatus(Status newStatus)
         {
-            // Passes the enum boxed, but OnStatusChanged unboxes to int; this only works if the
-            // parameter can be cast that way.
             OnStatusChanged(newStatus);
         }
 
         private void OnStatusChanged(params object[] parameters)
         {
-            var newStatus = (Status) (int) parameters[0];
+            var newStatus = (Status) parameters[0];
             // Playing means start when not paused before and resume otherwise, so _wasPaused
             // decides which.
             if (IsGameStart(newStatus))

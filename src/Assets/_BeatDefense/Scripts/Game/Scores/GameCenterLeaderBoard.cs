@@ -61,9 +61,9 @@ namespace Assets._BeatDefense.Scripts.Game.Scores
             {
                 return;
             }
-            // The first signal parameter is expected to be the status boxed as an int; a missing
-            // parameter throws here.
-            var status = (Status) (int) parameters[0];
+            // The first signal parameter is expected to be the status; a missing parameter throws
+            // here.
+            var status = (Status) parameters[0];
             if (status == Status.GameOver)
             {
                 SendScore();

@@ -61,8 +61,8 @@ namespace Assets._BeatDefense.Scripts.Game.Scores
             {
                 return;
             }
-            // Expects the status boxed as an int in the first parameter.
-            var status = (Status) (int) parameters[0];
+            // Expects the status in the first parameter.
+            var status = (Status) parameters[0];
             if (status == Status.GameOver)
             {
                 SendScore();
