@@ -53,7 +53,7 @@ namespace Assets.RhythmDefense.Scripts.Game
 		/// </summary>
 		public override void InstallBindings ()
 		{
-			InstalZenjectElements ();
+			InstallZenjectElements ();
 			InstallStore ();
 			InstallAnalytics ();
 			InstallAds ();
@@ -127,7 +127,7 @@ namespace Assets.RhythmDefense.Scripts.Game
 			}
 		}
 
-		private void InstalZenjectElements ()
+		private void InstallZenjectElements ()
 		{
 			Container.Bind<IInstaller>().ToSingle<StandardUnityInstaller>();
 		}

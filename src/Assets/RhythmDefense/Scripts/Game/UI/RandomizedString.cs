@@ -13,10 +13,10 @@ namespace Assets.RhythmDefense.Scripts.Game.UI
         [Zenject.Inject]
         private IRandom _random;
 
-        public RandomizedString(string finalText, int randomTaiSize)
+        public RandomizedString(string finalText, int randomTailSize)
         {
             _finalText = finalText;
-            _randomTailSize = randomTaiSize;
+            _randomTailSize = randomTailSize;
         }
 
         public string RandomizeFromIndex(int startingIndex)

@@ -14,10 +14,10 @@ namespace Assets.RhythmDefense.Scripts.Game.Missiles.Spawners
 		{
 			base.Spawn();
 			var sequence = GetRandomSequenceOfMissiles(Tuplet);
-			var quintupletQuarterTime = _beat.WholeNoteTime/Tuplet;
+			var tupletQuarterTime = _beat.WholeNoteTime/Tuplet;
 			for (int i = 0; i < Tuplet; i++)
 			{
-				FireMissile(sequence[i], _beat.SongTime + quintupletQuarterTime*i);
+				FireMissile(sequence[i], _beat.SongTime + tupletQuarterTime*i);
 			}
 			_finishTime = _beat.SongTime + _beat.WholeNoteTime*2;
 			return sequence;
