@@ -58,15 +58,14 @@ public class MissileLineView : MonoBehaviour
 	private Vector2 WorldToScaledScreenPosition(Vector3 worldPosition)
 	{
 		Vector3 tkCameraVisionPosition = _tk2dCamera.WorldToViewportPoint(worldPosition);
-		float screenRatio = (float)Screen.width / (float)Screen.height;
+		float screenRatio = (float)Screen.width / Screen.height;
 		float canvasRatio = _scaler.referenceResolution.x / _scaler.referenceResolution.y;
 		float screenSuitedFactor = screenRatio/canvasRatio;
 
 		float y = tkCameraVisionPosition.y * _scaler.referenceResolution.y;
 		float x = tkCameraVisionPosition.x * _scaler.referenceResolution.x * screenSuitedFactor;
 
-		Vector2 screenPosition = new Vector2(x,y);
-		return screenPosition;
+		return new Vector2(x,y);
 	}
 
 	private Vector2[] LinePositions (int[] markers)

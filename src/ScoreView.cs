@@ -33,8 +33,7 @@ public class ScoreView : MonoBehaviour
     private void SetScore()
     {
         // "n0" adds group separators for the current culture, e.g. 12345 shows as "12,345".
-        var newText = string.Format("{0:n0}", _score.Value);
-        _scoreText.text = newText;
+        _scoreText.text = string.Format("{0:n0}", _score.Value);
     }
 
     private void SetMultiplier()

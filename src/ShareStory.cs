@@ -58,14 +58,13 @@ public class ShareStory : MonoBehaviour
 
 		var url = "http://onelink.to/pukv6s";
 		var image = "http://images.example/wp-content/uploads/sites/10/2015/04/fbfeed.png";
-		var name = message;
 
 		// Only link, name, description and picture are filled; the other feed fields are left
 		// empty.
 		FB.Feed(
 			string.Empty,
 			url,
-			name,
+			message,
 			description,
 			string.Empty,
 			image,

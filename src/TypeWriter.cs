@@ -58,8 +58,7 @@ public class TypeWriter : MonoBehaviour
     {
         // E.g. a 10-character text with Progress 0.25 fixes ceil(2.5) = 3 characters.
         var charProgress = 1f/_shownText.Length;
-        var result = Mathf.CeilToInt(Progress/charProgress);
-        return result;
+        return Mathf.CeilToInt(Progress/charProgress);
     }
 
     public void SetFinalText(string newFinalText)

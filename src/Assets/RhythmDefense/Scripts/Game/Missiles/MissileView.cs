@@ -130,8 +130,7 @@ namespace Assets.RhythmDefense.Scripts.Game.Missiles
 			var aspectRatioRatio = screenAspectRatio/scalerAspectRatio;
 			var newV = viewportPoint.y*scaler.referenceResolution.y;
 			var newH = viewportPoint.x*scaler.referenceResolution.x*aspectRatioRatio;
-			var result = new Vector2(newH, newV);
-			return result;
+			return new Vector2(newH, newV);
 		}
 
 		public void Reset()
@@ -146,8 +145,7 @@ namespace Assets.RhythmDefense.Scripts.Game.Missiles
 
 		private static Vector3 PointTowards(Vector3 origin, Vector3 target)
 		{
-			var direction = target - origin;
-			return direction;
+			return target - origin;
 		}
 
 		/// <summary>

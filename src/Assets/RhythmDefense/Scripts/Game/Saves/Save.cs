@@ -100,8 +100,7 @@ namespace Assets.RhythmDefense.Scripts.Game.Saves
 			// Generates a fresh GUID on each call until a user_id is stored, and this method never
 			// stores one.
 			var randomId = _random.Guid();
-			var userId = _saveSystem.Load(SaveKeys.UserId, randomId);
-			return userId;
+			return _saveSystem.Load(SaveKeys.UserId, randomId);
 		}
 	}
 }

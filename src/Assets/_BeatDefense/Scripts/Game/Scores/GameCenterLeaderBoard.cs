@@ -116,8 +116,7 @@ namespace Assets._BeatDefense.Scripts.Game.Scores
             // earlier cache entry is kept.
             if (scores.Length > 0)
             {
-                var key = scores[0];
-                _scores[key.leaderboardID] = scores;
+                _scores[scores[0].leaderboardID] = scores;
             }
         }
 

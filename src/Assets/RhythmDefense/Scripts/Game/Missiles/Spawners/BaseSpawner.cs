@@ -80,8 +80,7 @@ namespace Assets.RhythmDefense.Scripts.Game.Missiles.Spawners
 
 		protected int GetRandomMissile()
 		{
-			var result = _random.Range(0, _missiles.Length);
-			return result;
+			return _random.Range(0, _missiles.Length);
 		}
 
 		/// <summary>

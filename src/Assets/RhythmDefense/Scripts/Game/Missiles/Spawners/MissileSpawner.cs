@@ -101,10 +101,8 @@ namespace Assets.RhythmDefense.Scripts.Game.Missiles.Spawners
 			var endCompletion = _beat.SongDuration - _beat.SongTime;
 			if (endCompletion <= 10)
 				return false;
-			var advance = _beat.WholeAdvance;
 			// WholeAdvance dropping below its previous value means a new bar has started.
-			var result = advance < _lastBeatAdvance;
-			return result;
+			return _beat.WholeAdvance < _lastBeatAdvance;
 		}
 	}
 }
