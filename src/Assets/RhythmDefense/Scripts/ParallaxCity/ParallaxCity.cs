@@ -26,10 +26,10 @@ namespace Assets.RhythmDefense.Scripts.ParallaxCity
             var accel = Input.acceleration;
             float fieldY = accel.y*RotationFactor;
             float fieldX = accel.x*RotationFactor;
-            var acceleration = new Vector3(fieldY, fieldX, 0);
-            var newVector = Vector3.SmoothDamp(_lastRotation, acceleration, ref _rotVelocity, DampFactor);
-            _transform.rotation = CorrectRotation(newVector);
-            _lastRotation = newVector;
+            var targetRotation = new Vector3(fieldY, fieldX, 0);
+            var rotation = Vector3.SmoothDamp(_lastRotation, targetRotation, ref _rotVelocity, DampFactor);
+            _transform.rotation = CorrectRotation(rotation);
+            _lastRotation = rotation;
         }
 
         private static Quaternion CorrectRotation(Vector3 rotation)
